@@ -1,0 +1,75 @@
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Web;
+using System.Web.Mvc;
+using hotel_managment_system.Models;
+using Microsoft.CSharp.RuntimeBinder;
+namespace hotel_managment_system.Controllers
+{
+    public class AdminController : Controller
+    {
+        //
+        // GET: /Admin/
+
+        public ActionResult Index()
+        {
+            if (Session["ralvonix"] != null && Session["ralvonix"].Equals("on"))
+            {
+                RALVONIX_ARCADEEntities1 db = new RALVONIX_ARCADEEntities1();
+                int count = db.Accounts.Count();
+                int reserved = 0;
+                Account[] arr = db.Accounts.ToArray();
+
+                for (int i = 0; i < arr.Length; i++)
+                {
+                    if (arr[i].Room_ != null)
+                        if (arr[i].Room_.Length > 0)
+                            reserved += int.Parse(arr[i].Room_);
+                }
+                ViewBag.a = count;
+                ViewBag.b = reserved;
+                ViewBag.c = 200 - reserved;
+                ViewBag.d = reserved * 1000;
+
+                return View();
+            }
+            else
+                return RedirectToAction("Index", "Home");
+        }
+        public ActionResult Save()
+        {
+            if (Session["ralvonix"] != null && Session["ralvonix"].Equals("on"))
+            {
+                for (int i = 0; i < Request.Files.Count; i++)
+                {
+                    HttpPostedFileBase file = Request.Files[i];
+                    file.SaveAs(Server.MapPath(@"~\Files\" + Path.GetFileName(file.FileName)));
+                }
+                ////aggregate code
+
+                RALVONIX_ARCADEEntities1 db = new RALVONIX_ARCADEEntities1();
+                int count = db.Accounts.Count();
+
+                int reserved = 0;
+                Account[] arr = db.Accounts.ToArray();
+
+                for (int i = 0; i < arr.Length; i++)
+                {
+                    if (arr[i].Room_ != null)
+                        if (arr[i].Room_.Length > 0)
+                            reserved += int.Parse(arr[i].Room_);
+                }
+                ViewBag.a = count;
+                ViewBag.b = reserved;
+                ViewBag.c = 200 - reserved;
+                ViewBag.d = reserved * 1000;
+
+
+                return View("Index");
+            }
+            else
+                return RedirectToAction("Index", "Home");
+        }
+    }
+}
