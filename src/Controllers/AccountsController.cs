@@ -78,7 +78,7 @@ namespace hotel_managment_system.Controllers
 
                 if (found)
                 {
-                    db.Entry(temp).State = System.Data.EntityState.Modified;
+                    db.Entry(temp).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                     db.SaveChanges();
                 }
                 return RedirectToAction("Index");

@@ -1,0 +1,2 @@
+CREATE TABLE IF NOT EXISTS "Accounts" ("Id" serial PRIMARY KEY, "Name" text NOT NULL, "CNIC_" text NOT NULL, "Country" text NOT NULL, "City" text NOT NULL, "Booking_Time" text NOT NULL, "Duration" text NOT NULL, "Email" text NOT NULL, "Mobile_" text NOT NULL, "Room_" text NOT NULL, "Floor_" text NOT NULL);
+CREATE TABLE IF NOT EXISTS "Registers" ("Id" serial PRIMARY KEY, "Name" text NOT NULL, "E_mail" text NOT NULL, "Mobile" text NOT NULL, "Password" text NOT NULL, "Con_Password" text NOT NULL, "Birthday" text NOT NULL);
