@@ -7,6 +7,8 @@ using Ninject.Syntax;
 using Ninject.Web.Common;
 using hotel_managment_system.Models;
 
+[assembly: PreApplicationStartMethod(typeof(hotel_managment_system.App_Start.NinjectWebCommon), "Start")]
+
 namespace hotel_managment_system.App_Start
 {
     public static class NinjectWebCommon 
