@@ -1,0 +1,20 @@
+using System;
+using System.Net.Http;
+using Xunit;
+
+namespace hotel_managment_system.Tests
+{
+    public class SiteTests
+    {
+        static readonly Uri Site = new Uri(Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/");
+
+        [Fact]
+        public void HomePageOpens()
+        {
+            using var client = new HttpClient { BaseAddress = Site };
+            var page = client.GetAsync("/").Result;
+            Assert.True(page.IsSuccessStatusCode);
+            Assert.Contains("<h1>", page.Content.ReadAsStringAsync().Result);
+        }
+    }
+}
