@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace hotel_managment_system.Tests
@@ -9,12 +10,12 @@ namespace hotel_managment_system.Tests
         static readonly Uri Site = new Uri(Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/");
 
         [Fact]
-        public void HomePageOpens()
+        public async Task HomePageOpens()
         {
             using var client = new HttpClient { BaseAddress = Site };
-            var page = client.GetAsync("/").Result;
+            var page = await client.GetAsync("/");
             Assert.True(page.IsSuccessStatusCode);
-            Assert.Contains("<h1>", page.Content.ReadAsStringAsync().Result);
+            Assert.Contains("<h1>", await page.Content.ReadAsStringAsync());
         }
     }
 }
