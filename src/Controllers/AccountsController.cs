@@ -108,6 +108,7 @@ namespace hotel_managment_system.Controllers
                 ac.Country = clientcountry;
                 ac.Duration = clientdays;
                 ac.Email = clientEmail;
+                ac.Mobile_ = clientPhone;
                 ac.Floor_ = clientfloor;
                 ac.Name = clientName;
                 ac.Room_ = clientroomno;

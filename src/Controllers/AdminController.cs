@@ -44,7 +44,7 @@ namespace hotel_managment_system.Controllers
                 for (int i = 0; i < Request.Files.Count; i++)
                 {
                     HttpPostedFileBase file = Request.Files[i];
-                    file.SaveAs(Server.MapPath(@"~\Files\" + Path.GetFileName(file.FileName)));
+                    file.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(file.FileName)));
                 }
                 ////aggregate code
 
