@@ -33,6 +33,7 @@ namespace hotel_managment_system.Controllers
                return RedirectToAction("Index", "Home");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteInfo(string clientcnic)
         {
             if (Session["moon"]!=null && Session["moon"].Equals("on"))
@@ -55,6 +56,7 @@ namespace hotel_managment_system.Controllers
             else
                 return RedirectToAction("Index", "Home");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult UpdateInfo(string clientName, string clientcnic)
         {
             if (Session["moon"] != null && Session["moon"].Equals("on"))
