@@ -25,7 +25,7 @@ namespace hotel_managment_system.Controllers
                 {
                     if (arr[i].Room_ != null)
                         if (arr[i].Room_.Length > 0)
-                            reserved += int.Parse(arr[i].Room_);
+                            reserved++;
                 }
                 ViewBag.a = count;
                 ViewBag.b = reserved;
@@ -58,7 +58,7 @@ namespace hotel_managment_system.Controllers
                 {
                     if (arr[i].Room_ != null)
                         if (arr[i].Room_.Length > 0)
-                            reserved += int.Parse(arr[i].Room_);
+                            reserved++;
                 }
                 ViewBag.a = count;
                 ViewBag.b = reserved;
