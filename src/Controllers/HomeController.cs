@@ -47,12 +47,12 @@ namespace hotel_managment_system.Controllers
 
         public ActionResult Validate(string userName, string userPass) 
         {
-            if (userName.Equals("ralvonix") && userPass.Equals("ADMIN_PASSWORD_PLACEHOLDER"))
+            if ("ralvonix".Equals(userName) && "ADMIN_PASSWORD_PLACEHOLDER".Equals(userPass))
             {
                 Session["ralvonix"] = "on";
                 return RedirectToAction("Index", "Admin");
             }
-            else if (userName.Equals("moon") && userPass.Equals("STAFF_PASSWORD_PLACEHOLDER"))
+            else if ("moon".Equals(userName) && "STAFF_PASSWORD_PLACEHOLDER".Equals(userPass))
             {
                 Session["moon"] = "on";
                 return RedirectToAction("Index", "Accounts");
@@ -71,6 +71,8 @@ namespace hotel_managment_system.Controllers
             string userPass= Request["userpass"];
         string userCPass= Request["userCpass"];
         string userBday= Request["userbirthday"];
+            if (userPass != userCPass)
+                return RedirectToAction("Signup");
 
             Register newregister = new Register();
             newregister.Name = userName;
