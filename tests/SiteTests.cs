@@ -34,6 +34,10 @@ namespace hotel_managment_system.Tests
                 ("clientbooktime", "2026-12-20"), ("clientdays", "4"), ("clientEmail", "ali@example.org"), ("clientPhone", "0300-1234567"),
                 ("clientroomno", rooms), ("clientfloor", "2"));
 
+        // The anti-forgery field of the form on that page.
+        static async Task<(string, string)> Token(HttpClient browser, string page) =>
+            ("__RequestVerificationToken", Regex.Match(await browser.GetStringAsync(page), "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)").Groups[1].Value);
+
         static List<object[]> Rows(string sql, string value)
         {
             using var connection = new NpgsqlConnection(Database);
@@ -81,6 +85,9 @@ namespace hotel_managment_system.Tests
             Assert.Equal(new object[] { "guest@example.org", "1990-05-01" }, row.Take(2));
             Assert.DoesNotContain("secret1", (string)row[2]);
             Assert.NotEqual(row[2], row[3]);
+            await Post(Browser(), "Home/Save", ("userName", name + "-x"), ("userEmail", "guest@example.org"), ("userPhone", "0300-7654321"),
+                ("userpass", "secret1"), ("userCpass", "secret2"), ("userbirthday", "1990-05-01"));
+            Assert.Empty(Rows("SELECT 1 FROM \"Registers\" WHERE \"Name\" = @v", name + "-x"));
         }
 
         [Fact]
@@ -110,20 +117,25 @@ namespace hotel_managment_system.Tests
             var staff = await SignIn("moon", "STAFF_PASSWORD_PLACEHOLDER");
             var cnic = NewCnic();
             await Book(staff, cnic, "1");
-            await Post(staff, "Accounts/UpdateInfo", ("clientcnic", cnic), ("clientName", "Sara"));
+            await staff.GetAsync("Accounts/UpdateInfo?clientName=Link&clientcnic=" + cnic);
+            await staff.GetAsync("Accounts/DeleteInfo?clientcnic=" + cnic);
+            Assert.Equal("Ali", Assert.Single(Rows("SELECT \"Name\" FROM \"Accounts\" WHERE \"CNIC_\" = @v", cnic))[0]);
+            await Post(staff, "Accounts/UpdateInfo", await Token(staff, "Accounts/Update"), ("clientcnic", cnic), ("clientName", "Sara"));
             Assert.Equal("Sara", Assert.Single(Rows("SELECT \"Name\" FROM \"Accounts\" WHERE \"CNIC_\" = @v", cnic))[0]);
-            await Post(staff, "Accounts/DeleteInfo", ("clientcnic", cnic));
+            await Post(staff, "Accounts/DeleteInfo", await Token(staff, "Accounts/Delete"), ("clientcnic", cnic));
             Assert.Empty(Rows("SELECT 1 FROM \"Accounts\" WHERE \"CNIC_\" = @v", cnic));
         }
 
         [Fact]
-        public async Task DashboardCountsABookingsClientRoomsAndIncome()
+        public async Task DashboardCountsOneRoomAndItsIncomeForEachBooking()
         {
             var admin = await SignIn("ralvonix", "ADMIN_PASSWORD_PLACEHOLDER");
             var before = await Dashboard(admin);
-            await Book(await SignIn("moon", "STAFF_PASSWORD_PLACEHOLDER"), NewCnic(), "3");
+            var staff = await SignIn("moon", "STAFF_PASSWORD_PLACEHOLDER");
+            await Book(staff, NewCnic(), "101");
+            await Book(staff, NewCnic(), "12B");
             var after = await Dashboard(admin);
-            Assert.Equal(new[] { 1, 3, -3, 3000 }, after.Zip(before, (a, b) => a - b));
+            Assert.Equal(new[] { 2, 2, -2, 2000 }, after.Zip(before, (a, b) => a - b));
         }
 
         [Fact]
@@ -143,7 +155,7 @@ namespace hotel_managment_system.Tests
         public async Task AccountsAndAdminPagesWithoutSignInGoHome()
         {
             using var browser = Browser();
-            foreach (var page in new[] { "Accounts/Index", "Accounts/Update", "Accounts/Delete", "Accounts/UpdateInfo", "Accounts/DeleteInfo", "Admin/Index", "Admin/Save" })
+            foreach (var page in new[] { "Accounts/Index", "Accounts/Update", "Accounts/Delete", "Admin/Index", "Admin/Save" })
                 Assert.Equal("/", (await browser.GetAsync(page)).RequestMessage.RequestUri.AbsolutePath);
             var cnic = NewCnic();
             Assert.Equal("/", (await Book(browser, cnic, "1")).RequestMessage.RequestUri.AbsolutePath);
@@ -158,8 +170,8 @@ namespace hotel_managment_system.Tests
             const string all = "SELECT \"Id\", \"Name\" FROM \"Accounts\" WHERE \"CNIC_\" <> @v ORDER BY \"Id\"";
             var cnic = NewCnic();
             var before = Rows(all, cnic);
-            await Post(staff, "Accounts/UpdateInfo", ("clientcnic", cnic), ("clientName", "Nobody"));
-            await Post(staff, "Accounts/DeleteInfo", ("clientcnic", cnic));
+            await Post(staff, "Accounts/UpdateInfo", await Token(staff, "Accounts/Update"), ("clientcnic", cnic), ("clientName", "Nobody"));
+            await Post(staff, "Accounts/DeleteInfo", await Token(staff, "Accounts/Delete"), ("clientcnic", cnic));
             Assert.Equal(before, Rows(all, cnic));
         }
     }
