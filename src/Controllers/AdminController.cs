@@ -1,10 +1,8 @@
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Web;
 using System.Web.Mvc;
 using hotel_managment_system.Models;
-using Microsoft.CSharp.RuntimeBinder;
 namespace hotel_managment_system.Controllers
 {
     public class AdminController : Controller
