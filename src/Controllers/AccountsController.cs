@@ -39,7 +39,6 @@ namespace hotel_managment_system.Controllers
             if (Session["moon"]!=null && Session["moon"].Equals("on"))
             {
                 RALVONIX_ARCADEEntities1 db = new RALVONIX_ARCADEEntities1();
-                Account temp = new Account();
 
                 Account[] arr = db.Accounts.ToArray();
                 for (int i = 0; i < arr.Length; i++)
@@ -63,7 +62,6 @@ namespace hotel_managment_system.Controllers
             {
                 RALVONIX_ARCADEEntities1 db = new RALVONIX_ARCADEEntities1();
                 Account temp = new Account();
-                Account temp2 = new Account();
                 Account[] arr = db.Accounts.ToArray();
                 bool found = false;
 
