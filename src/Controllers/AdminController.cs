@@ -25,10 +25,10 @@ namespace hotel_managment_system.Controllers
                         if (arr[i].Room_.Length > 0)
                             reserved++;
                 }
-                ViewBag.a = count;
-                ViewBag.b = reserved;
-                ViewBag.c = 200 - reserved;
-                ViewBag.d = reserved * 1000;
+                ViewBag.TotalClients = count;
+                ViewBag.ReservedRooms = reserved;
+                ViewBag.VacantRooms = 200 - reserved;
+                ViewBag.TotalIncome = reserved * 1000;
 
                 return View();
             }
@@ -58,10 +58,10 @@ namespace hotel_managment_system.Controllers
                         if (arr[i].Room_.Length > 0)
                             reserved++;
                 }
-                ViewBag.a = count;
-                ViewBag.b = reserved;
-                ViewBag.c = 200 - reserved;
-                ViewBag.d = reserved * 1000;
+                ViewBag.TotalClients = count;
+                ViewBag.ReservedRooms = reserved;
+                ViewBag.VacantRooms = 200 - reserved;
+                ViewBag.TotalIncome = reserved * 1000;
 
 
                 return View("Index");
