@@ -29,10 +29,10 @@ namespace hotel_managment_system.Tests
             return browser;
         }
 
-        static Task<HttpResponseMessage> Book(HttpClient staff, string cnic, string rooms) =>
+        static Task<HttpResponseMessage> Book(HttpClient staff, string cnic, string room) =>
             Post(staff, "Accounts/Save", ("clientName", "Ali"), ("clientcnic", cnic), ("clientcountry", "Pakistan"), ("clientcity", "Lahore"),
                 ("clientbooktime", "2026-12-20"), ("clientdays", "4"), ("clientEmail", "ali@example.org"), ("clientPhone", "0300-1234567"),
-                ("clientroomno", rooms), ("clientfloor", "2"));
+                ("clientroomno", room), ("clientfloor", "2"));
 
         // The anti-forgery field of the form on that page.
         static async Task<(string, string)> Token(HttpClient browser, string page) =>
